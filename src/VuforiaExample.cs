@@ -1,5 +1,5 @@
 using UnityEngine;
-using tw.com.championtek;
+using tw.com.taldaren;
 
 public class VuforiaExample : MonoBehaviour {
     private GameObject attachToARCamera;
