@@ -34,6 +34,9 @@ public class CaptureVideo : MonoBehaviour {
     private int videoSecs;
     private GameObject attachToARCamera;
     tw.com.taldaren.VuforiaCamera vuforiaCamera;
+    // Wired by the scene: HandleIAP hides the plane at start, and GameObject.Find finds no
+    // inactive object.
+    public GameObject watermarkPlane;
 
     void Start() {
         videoState = VideoState.idle;
@@ -55,7 +58,6 @@ public class CaptureVideo : MonoBehaviour {
         vuforiaCamera.End ();
         // The watermark is shown only for the length of a recording, so it is hidden again as soon
         // as recording ends.
-        GameObject watermarkPlane = GameObject.Find ("WatermarkPlane");
         watermarkPlane.SetActive (false);
     }
 
@@ -104,7 +106,6 @@ public class CaptureVideo : MonoBehaviour {
         // Without the purchase, the watermark is turned on before recording starts so it is
         // captured in the footage.
         if (!SIS.DBManager.isPurchased ("unlock_camera2")) {
-            GameObject watermarkPlane = GameObject.Find("WatermarkPlane");
             watermarkPlane.SetActive (true);
         }
         
