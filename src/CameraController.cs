@@ -10,7 +10,9 @@ public class CameraController : MonoBehaviour
 
     void Update()
     {
-        // Negated rates are applied once per frame, so the view counters the device's turn.
-        transform.Rotate(-Input.gyro.rotationRateUnbiased.x, -Input.gyro.rotationRateUnbiased.y, -Input.gyro.rotationRateUnbiased.z);
+        // Negated rates, in radians per second, are turned into this frame's degrees, so the view
+        // counters the device's turn.
+        float step = Mathf.Rad2Deg * Time.deltaTime;
+        transform.Rotate(-Input.gyro.rotationRateUnbiased.x * step, -Input.gyro.rotationRateUnbiased.y * step, -Input.gyro.rotationRateUnbiased.z * step);
     }
 }

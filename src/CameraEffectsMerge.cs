@@ -18,6 +18,11 @@ public class CameraEffectsMerge : MonoBehaviour
         webCamTexture.Play();
     }
 
+    void OnDestroy()
+    {
+        webCamTexture.Stop();
+    }
+
 
     /// <summary>
     /// Check for a Device Orientation change so the 'raw camera image' can adjust correctly

@@ -30,6 +30,12 @@ public class CaptureStill : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        CaptureAndSaveEventListener.onError -= OnError;
+        CaptureAndSaveEventListener.onSuccess -= OnSuccess;
+    }
+
     void OnError(string error)
     {
         Debug.Log("Error : " + error);

@@ -71,4 +71,11 @@ public class PhoneCamera : MonoBehaviour
         int orient = -backCam.videoRotationAngle;
         background.rectTransform.localEulerAngles = new Vector3(0, 0, orient);
     }
+
+    // A scene reload destroys this component; the device camera is released with it.
+    void OnDestroy()
+    {
+        if (backCam != null)
+            backCam.Stop();
+    }
 }

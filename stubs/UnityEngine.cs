@@ -28,8 +28,17 @@ namespace UnityEngine
         public static void Destroy(Object target, float seconds = 0)
         {
             if (seconds > 0) pending.Add((target, Time.time + seconds));
-            else if (target is GameObject gameObject) SceneManager.objects.RemoveAll(g => g.IsUnder(gameObject));
-            else if (target is Component component) component.gameObject.components.Remove(component);
+            else if (target is GameObject gameObject) Unload(SceneManager.objects.Where(g => g.IsUnder(gameObject)).ToList());
+            else if (target is Component component && component.gameObject.components.Remove(component))
+                (component as MonoBehaviour)?.Call("OnDestroy");
+        }
+
+        // Takes the objects out of the scene; their started scripts get OnDestroy.
+        internal static void Unload(List<GameObject> gone)
+        {
+            SceneManager.objects.RemoveAll(gone.Contains);
+            foreach (MonoBehaviour script in gone.SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(s => s.started))
+                script.Call("OnDestroy");
         }
 
         internal static void DestroyDue()
@@ -248,11 +257,18 @@ namespace UnityEngine
             device = devices.FirstOrDefault(d => d.name == deviceName) ?? new WebCamDevice();
         }
 
-        public void Play() { }
+        public bool isPlaying { get; private set; }
+        public void Play() => isPlaying = true;
+        public void Stop() => isPlaying = false;
         public int width => device.width;
         public int height => device.height;
         public bool videoVerticallyMirrored => device.videoVerticallyMirrored;
         public int videoRotationAngle => device.videoRotationAngle;
+    }
+
+    public static class Mathf
+    {
+        public const float Rad2Deg = 57.29578f;
     }
 
     public static class Time
@@ -350,7 +366,7 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string name, LoadSceneMode mode = LoadSceneMode.Single)
         {
-            objects.Clear();
+            Object.Unload(objects.ToList());
             Object.ClearPending();
             scenes[name]();
         }

@@ -108,7 +108,10 @@ public class JobTests
         Assert.Equal("Back Camera", background.texture.name);
         Assert.Equal(1280 / 720f, background.GetComponent<AspectRatioFitter>().aspectRatio);
         Assert.Equal(270, background.transform.localEulerAngles.z, 2);
+        var feed = (WebCamTexture)background.texture;
+        Assert.True(feed.isPlaying);
         Reload(new WebCamDevice { name = "Front", isFrontFacing = true }, new WebCamDevice { name = "Back", width = 4, height = 3, videoVerticallyMirrored = true });
+        Assert.False(feed.isPlaying);
         Assert.Equal(new Vector3(1, -1, 1), Find("Background").transform.localScale);
         Assert.Equal(4 / 3f, Find("Background").GetComponent<AspectRatioFitter>().aspectRatio);
     }
@@ -146,8 +149,9 @@ public class JobTests
     public void GyroTurnsTheViewAndTheButterfliesFollow()
     {
         Press("ButterflyToggle", "gyro 0 10 0");
-        Assert.Equal(350, Camera.main.transform.eulerAngles.y, 2);
-        Assert.Equal("(-0.69, 0, 3.94)", Find("Butterflies(Clone)").transform.position.ToString());
+        // 10 radians a second for one frame of 1/30 s.
+        Assert.Equal(340.90, Camera.main.transform.eulerAngles.y, 2);
+        Assert.Equal("(-1.31, 0, 3.78)", Find("Butterflies(Clone)").transform.position.ToString());
     }
 
     [Fact]
@@ -198,6 +202,9 @@ public class JobTests
         Press("RecordVideo");
         Assert.Null(Find("WatermarkPlane"));
         Press("wait 125");
+        Assert.Equal("Record\nVideo", TextOf("RecordVideo"));
+        Assert.False(Recording<VuforiaCamera>("AttachToARCamera"));
+        Press("RecordVideo", "RecordVideo");
         Assert.Equal("Record\nVideo", TextOf("RecordVideo"));
         Assert.False(Recording<VuforiaCamera>("AttachToARCamera"));
     }
