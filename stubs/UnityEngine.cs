@@ -29,8 +29,7 @@ namespace UnityEngine
         {
             if (seconds > 0) pending.Add((target, Time.time + seconds));
             else if (target is GameObject gameObject) Unload(SceneManager.objects.Where(g => g.IsUnder(gameObject)).ToList());
-            else if (target is Component component && component.gameObject.components.Remove(component))
-                (component as MonoBehaviour)?.Call("OnDestroy");
+            else if (target is Component component) component.gameObject.components.Remove(component);
         }
 
         // Takes the objects out of the scene; their started scripts get OnDestroy.
