@@ -37,24 +37,24 @@ public class CameraEffectsMerge : MonoBehaviour
         if (Input.deviceOrientation == DeviceOrientation.Portrait)
         {
             Debug.Log("Portrait");
-            ((RectTransform)mainCameraRaw.GetComponent<RectTransform>()).eulerAngles = new Vector3(this.transform.eulerAngles.x, 90,
+            mainCameraRaw.GetComponent<RectTransform>().eulerAngles = new Vector3(this.transform.eulerAngles.x, 90,
             this.transform.eulerAngles.z);
-            ((RectTransform)mainCameraRaw.GetComponent<RectTransform>()).localScale = new Vector3(1f,1f,1f);
+            mainCameraRaw.GetComponent<RectTransform>().localScale = new Vector3(1f,1f,1f);
         }
         if (Input.deviceOrientation == DeviceOrientation.PortraitUpsideDown)
         {
             Debug.Log("PortraitUpsideDown");
-            ((RectTransform)mainCameraRaw.GetComponent<RectTransform>()).localScale = new Vector3(1f, 1f, 1f);      // restore image to default
+            mainCameraRaw.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);      // restore image to default
         }
         if (Input.deviceOrientation == DeviceOrientation.LandscapeRight)
         {
             Debug.Log("LandscapeRight");
-            ((RectTransform)mainCameraRaw.GetComponent<RectTransform>()).localScale = new Vector3(1f, 1f, 1f);     // restore image to default
+            mainCameraRaw.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);     // restore image to default
         }
         if (Input.deviceOrientation == DeviceOrientation.LandscapeLeft)
         {
             Debug.Log("LandscapeLeft");
-            ((RectTransform)mainCameraRaw.GetComponent<RectTransform>()).localScale = new Vector3(1f, 1f, 1f);     // restore image to default
+            mainCameraRaw.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);     // restore image to default
         }
     }
 }
