@@ -39,22 +39,22 @@ public class CameraEffectsMerge : MonoBehaviour
             Debug.Log("Portrait");
             mainCameraRaw.GetComponent<RectTransform>().eulerAngles = new Vector3(this.transform.eulerAngles.x, 90,
             this.transform.eulerAngles.z);
-            mainCameraRaw.GetComponent<RectTransform>().localScale = new Vector3(1f,1f,1f);
+            mainCameraRaw.GetComponent<RectTransform>().localScale = Vector3.one;
         }
         if (Input.deviceOrientation == DeviceOrientation.PortraitUpsideDown)
         {
             Debug.Log("PortraitUpsideDown");
-            mainCameraRaw.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);      // restore image to default
+            mainCameraRaw.GetComponent<RectTransform>().localScale = Vector3.one;      // restore image to default
         }
         if (Input.deviceOrientation == DeviceOrientation.LandscapeRight)
         {
             Debug.Log("LandscapeRight");
-            mainCameraRaw.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);     // restore image to default
+            mainCameraRaw.GetComponent<RectTransform>().localScale = Vector3.one;     // restore image to default
         }
         if (Input.deviceOrientation == DeviceOrientation.LandscapeLeft)
         {
             Debug.Log("LandscapeLeft");
-            mainCameraRaw.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);     // restore image to default
+            mainCameraRaw.GetComponent<RectTransform>().localScale = Vector3.one;     // restore image to default
         }
     }
 }

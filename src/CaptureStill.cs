@@ -69,7 +69,7 @@ public class CaptureStill : MonoBehaviour
 
 
         // Show Check Mark in place of Shutter Button
-        GameObject bob = Instantiate<GameObject>(checkMark, new Vector3(0f, 0f, 0f), Quaternion.identity);
+        GameObject bob = Instantiate<GameObject>(checkMark, Vector3.zero, Quaternion.identity);
         // False keeps the prefab's local layout under the object tagged Canvas.
         bob.transform.SetParent(GameObject.FindGameObjectWithTag("Canvas").transform, false);
         // The check mark disappears after one second.
