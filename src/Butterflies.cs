@@ -18,7 +18,7 @@ public class Butterflies : MonoBehaviour
         else
         {
             // Wait for Butterflies to be instantiated
-            GameObject itemObject = GameObject.Instantiate(itemPrefab);
+            GameObject.Instantiate(itemPrefab);
         }
 
     }

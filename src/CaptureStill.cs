@@ -69,11 +69,11 @@ public class CaptureStill : MonoBehaviour
 
 
         // Show Check Mark in place of Shutter Button
-        GameObject bob = Instantiate<GameObject>(checkMark, Vector3.zero, Quaternion.identity);
+        GameObject checkMarkObject = Instantiate<GameObject>(checkMark, Vector3.zero, Quaternion.identity);
         // False keeps the prefab's local layout under the object tagged Canvas.
-        bob.transform.SetParent(GameObject.FindGameObjectWithTag("Canvas").transform, false);
+        checkMarkObject.transform.SetParent(GameObject.FindGameObjectWithTag("Canvas").transform, false);
         // The check mark disappears after one second.
-        Destroy(bob, 1.0f);
+        Destroy(checkMarkObject, 1.0f);
 
 
     }

@@ -19,14 +19,14 @@ public void showhidePanel(){
     counter++;
     if(counter %2 == 1){
     Panel.gameObject.SetActive(false);
-    GameObject HideShowEffects = GameObject.Find ("HideShowEffects");
-    Text buttonText = HideShowEffects.GetComponentInChildren<Text> ();
+    GameObject hideShowEffects = GameObject.Find ("HideShowEffects");
+    Text buttonText = hideShowEffects.GetComponentInChildren<Text> ();
     buttonText.text = "+";
     }
     else{
       Panel.gameObject.SetActive(true);
-      GameObject HideShowEffects = GameObject.Find ("HideShowEffects");
-      Text buttonText = HideShowEffects.GetComponentInChildren<Text> ();
+      GameObject hideShowEffects = GameObject.Find ("HideShowEffects");
+      Text buttonText = hideShowEffects.GetComponentInChildren<Text> ();
       buttonText.text = "-";
 	}
   }
