@@ -27,10 +27,9 @@ public class CaptureVideo : MonoBehaviour {
     ;
     private VideoState videoState;
     /// <summary>
-    /// Seconds accumulator for the on-screen counter. VideoHandler's parameter of the same name is
-    /// a button id, not this timer.
+    /// Seconds accumulator for the on-screen counter.
     /// </summary>
-    private float i;
+    private float tickTimer;
     private int videoSecs;
     private GameObject attachToARCamera;
     tw.com.taldaren.VuforiaCamera vuforiaCamera;
@@ -63,14 +62,14 @@ public class CaptureVideo : MonoBehaviour {
 
     void Update(){
         if (videoState == VideoState.shooting15sec) {
-            i += Time.deltaTime;
+            tickTimer += Time.deltaTime;
             // The leftover fraction is dropped when the accumulator resets, so each tick lasts at
             // least one second, and a little longer at low frame rates.
-            if (i > 1){
-                i = 0;
+            if (tickTimer > 1){
+                tickTimer = 0;
                 // videoSecs starts at 16, so the first tick shows 15 and the clip stops on the
                 // 16th tick, when it reaches 0.
-                videoSecs += -1;
+                videoSecs -= 1;
                 recordingButtonText15.text = videoSecs.ToString();
                 if (videoSecs == 0){
                     StopRecordingVideo();
@@ -83,9 +82,9 @@ public class CaptureVideo : MonoBehaviour {
             }
         }
         if (videoState == VideoState.shootingInfinite) {
-            i += Time.deltaTime;
-            if (i > 1){
-                i = 0;
+            tickTimer += Time.deltaTime;
+            if (tickTimer > 1){
+                tickTimer = 0;
                 videoSecs += 1;
                 recordingButtonText.text = videoSecs.ToString();
                 // Open-ended recordings stop on their own after 120 ticks, about two minutes.
@@ -101,7 +100,7 @@ public class CaptureVideo : MonoBehaviour {
         }
     }
 
-    public void VideoHandler(int i) {
+    public void VideoHandler(int buttonId) {
         
         // Without the purchase, the watermark is turned on before recording starts so it is
         // captured in the footage.
@@ -111,7 +110,7 @@ public class CaptureVideo : MonoBehaviour {
         
         switch(videoState) {
             case VideoState.idle: // Shooting nothing currently, so start shooting
-                if (i == 11) {
+                if (buttonId == 11) {
                     videoState = VideoState.shootingInfinite;
                     StartRecordingVideo();
                     videoSecs = 0;
@@ -123,7 +122,7 @@ public class CaptureVideo : MonoBehaviour {
                     recordingButtonText.color = recordingTextColor;
                     recordingButton.image.sprite = recordingImage;
                 }
-                if (i == 15) {
+                if (buttonId == 15) {
                     videoState = VideoState.shooting15sec;
                     StartRecordingVideo();
                     videoSecs = 16;
@@ -137,7 +136,7 @@ public class CaptureVideo : MonoBehaviour {
             // While one recording runs, presses on the other button are ignored, because each busy
             // state reacts only to its own id.
             case VideoState.shootingInfinite: // Recording until stopped
-                if (i == 11) {
+                if (buttonId == 11) {
                     StopRecordingVideo();
                     videoState = VideoState.idle;
                     recordingButtonText.text = "Record\nVideo";
@@ -147,7 +146,7 @@ public class CaptureVideo : MonoBehaviour {
                 }
                 break;
             case VideoState.shooting15sec: // Recording 15 sec.
-                if (i == 15) {
+                if (buttonId == 15) {
                     StopRecordingVideo();
                     videoState = VideoState.idle;
                     recordingButtonText15.text = "Record\n15 sec";

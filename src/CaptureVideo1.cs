@@ -36,7 +36,7 @@ public class CaptureVideo1 : MonoBehaviour {
         shooting15sec}
     ;
     private VideoState videoState;
-    private float i;
+    private float tickTimer;
     private int videoSecs;
     private bool unlock_camera;
 
@@ -44,14 +44,14 @@ public class CaptureVideo1 : MonoBehaviour {
 
     void Update(){
         if (videoState == VideoState.shooting15sec) {
-            i += Time.deltaTime;
+            tickTimer += Time.deltaTime;
             // The leftover fraction is dropped on reset, so each displayed second lasts at least
             // one real second.
-            if (i > 1){
-                i = 0;
+            if (tickTimer > 1){
+                tickTimer = 0;
                 // videoSecs starts at 16, so the first tick shows 15 and the clip ends on the 16th
                 // tick, at 0.
-                videoSecs += -1;
+                videoSecs -= 1;
                 recordingButtonText15.text = videoSecs.ToString();
                 if (videoSecs == 0){
                     vcObj.EndShot();
@@ -64,9 +64,9 @@ public class CaptureVideo1 : MonoBehaviour {
             }
         }
         if (videoState == VideoState.shootingInfinite) {
-            i += Time.deltaTime;
-            if (i > 1){
-                i = 0;
+            tickTimer += Time.deltaTime;
+            if (tickTimer > 1){
+                tickTimer = 0;
                 videoSecs += 1;
                 recordingButtonText.text = videoSecs.ToString();
                 // Open-ended recordings end automatically after 120 ticks.
@@ -82,7 +82,7 @@ public class CaptureVideo1 : MonoBehaviour {
         }
     }
 
-    public void VideoHandler(int i) {
+    public void VideoHandler(int buttonId) {
         
         // The purchase is checked on every press, so unpurchased users only get the message and
         // the recording state never leaves idle.
@@ -94,7 +94,7 @@ public class CaptureVideo1 : MonoBehaviour {
             
             case VideoState.idle:
                 // Shooting nothing currently, so start shooting
-                if (i == 11) {
+                if (buttonId == 11) {
                     videoState = VideoState.shootingInfinite;
                     vcObj.BeginShot();
                     videoSecs = 0;
@@ -105,7 +105,7 @@ public class CaptureVideo1 : MonoBehaviour {
                     recordingButtonText.color = recordingTextColor;
                     recordingButton.image.sprite = recordingImage;
                 }
-                if (i == 15) {
+                if (buttonId == 15) {
                     videoState = VideoState.shooting15sec;
                     vcObj.BeginShot();
                     videoSecs = 16;
@@ -120,7 +120,7 @@ public class CaptureVideo1 : MonoBehaviour {
             // recording.
             case VideoState.shootingInfinite:
                 // Recording until stopped
-                if (i == 11) {
+                if (buttonId == 11) {
                     vcObj.EndShot();
                     videoState = VideoState.idle;
                     recordingButtonText.text = "Record\nVideo";
@@ -131,7 +131,7 @@ public class CaptureVideo1 : MonoBehaviour {
                 break;
             case VideoState.shooting15sec:
                 // Recording 15 sec.
-                if (i == 15) {
+                if (buttonId == 15) {
                     vcObj.EndShot();
                     videoState = VideoState.idle;
                     recordingButtonText15.text = "Record\n15 sec";
