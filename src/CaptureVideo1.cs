@@ -21,11 +21,11 @@ public class CaptureVideo1 : MonoBehaviour {
     public Color recordingTextColor;
     private Color originalColor;
     private GameObject attachToARCamera;
-    tw.com.taldaren.VirtualCamera vcObj;
+    tw.com.taldaren.VirtualCamera virtualCamera;
 
     void Start() {
-        GameObject VirtualCamera = GameObject.Find ("VirtualCamera");
-        vcObj = (tw.com.taldaren.VirtualCamera)VirtualCamera.GetComponent ("VirtualCamera");
+        GameObject virtualCameraObject = GameObject.Find ("VirtualCamera");
+        virtualCamera = (tw.com.taldaren.VirtualCamera)virtualCameraObject.GetComponent ("VirtualCamera");
         videoState = VideoState.idle;
         unlock_camera = SIS.DBManager.isPurchased("unlock_camera2");
     }
@@ -54,7 +54,7 @@ public class CaptureVideo1 : MonoBehaviour {
                 videoSecs -= 1;
                 recordingButtonText15.text = videoSecs.ToString();
                 if (videoSecs == 0){
-                    vcObj.EndShot();
+                    virtualCamera.EndShot();
                     videoState = VideoState.idle;
                     recordingButtonText15.text = "Record\n15 sec";
                     recordingButtonText15.fontSize = 15;
@@ -71,7 +71,7 @@ public class CaptureVideo1 : MonoBehaviour {
                 recordingButtonText.text = videoSecs.ToString();
                 // Open-ended recordings end automatically after 120 ticks.
                 if (videoSecs == 120){
-                    vcObj.EndShot();
+                    virtualCamera.EndShot();
                     videoState = VideoState.idle;
                     recordingButtonText.text = "Record\nVideo";
                     recordingButtonText.fontSize = 15;
@@ -96,7 +96,7 @@ public class CaptureVideo1 : MonoBehaviour {
                 // Shooting nothing currently, so start shooting
                 if (buttonId == 11) {
                     videoState = VideoState.shootingInfinite;
-                    vcObj.BeginShot();
+                    virtualCamera.BeginShot();
                     videoSecs = 0;
                     // The colour is saved so that either way of stopping can restore the label.
                     originalColor = recordingButtonText.color;
@@ -107,7 +107,7 @@ public class CaptureVideo1 : MonoBehaviour {
                 }
                 if (buttonId == 15) {
                     videoState = VideoState.shooting15sec;
-                    vcObj.BeginShot();
+                    virtualCamera.BeginShot();
                     videoSecs = 16;
                     originalColor = recordingButtonText15.color;
                     recordingButtonText15.text = "15";
@@ -121,7 +121,7 @@ public class CaptureVideo1 : MonoBehaviour {
             case VideoState.shootingInfinite:
                 // Recording until stopped
                 if (buttonId == 11) {
-                    vcObj.EndShot();
+                    virtualCamera.EndShot();
                     videoState = VideoState.idle;
                     recordingButtonText.text = "Record\nVideo";
                     recordingButtonText.fontSize = 15;
@@ -132,7 +132,7 @@ public class CaptureVideo1 : MonoBehaviour {
             case VideoState.shooting15sec:
                 // Recording 15 sec.
                 if (buttonId == 15) {
-                    vcObj.EndShot();
+                    virtualCamera.EndShot();
                     videoState = VideoState.idle;
                     recordingButtonText15.text = "Record\n15 sec";
                     recordingButtonText15.fontSize = 15;
