@@ -10,9 +10,9 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test loads SampleScene as the example does and presses its controls.
-public class JobTests
+public class SampleSceneTests
 {
-    public JobTests() => Load(false);
+    public SampleSceneTests() => Load(false);
 
     static void Load(bool purchased)
     {
